@@ -46,6 +46,11 @@ public class title_main : MonoBehaviour {
 	public bool[] omakeFlag;						//おまけフラグ
 	public int selectNum;							//おまけ番号
 
+	void Start () {
+		string flags = PlayerPrefs.GetString("OMAKE");
+		for(int i = 0; i < flags.Length; i++) omakeFlag[i] = flags[i] == '1';
+	}
+
 	// Update is called once per frame
 	public virtual void  Update (){
 		if(mode == 0)

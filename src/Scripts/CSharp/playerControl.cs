@@ -125,6 +125,15 @@ public class playerControl : MonoBehaviour
 
 	private Vector3 moveDirection = Vector3.zero;
 
+	public virtual void Start()
+	{
+		var flags = PlayerPrefs.GetString("OMAKE");
+		for (int i = 0; i < flags.Length; i++)
+		{
+			omakeFlag[i] = flags[i] == '1';
+		}
+	}
+
 	public virtual void Update()
 	{
 		var keyHeld = true;
