@@ -56,12 +56,12 @@ namespace UnityEngine
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 	}
 
-	// The game's resources are the files under src/Assets/Resources/, copied beside the built program.
+	// The game's resources are the files under src/Assets/Resources/, copied beside the built program (Assets/Resources).
 	public static class Resources
 	{
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			var dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
+			var dir = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources", Path.GetDirectoryName(path));
 			if (!Directory.Exists(dir) || Directory.GetFiles(dir, Path.GetFileName(path) + ".*").Length == 0) return null;
 			return new Texture { name = path };
 		}
