@@ -31,12 +31,13 @@ public static class host
 		return false;
 	}
 
-	// One frame of 1/60 s: Start for what is new, then Update, then OnGUI, then a level load or a quit.
+	// One frame of 1/60 s: Start for what is new, then Update, then OnGUI (GUI colour white at its start), then a level load or a quit.
 	public static void Frame ()
 	{
 		Time.deltaTime = 1 / 60f;
 		Time.time += Time.deltaTime;
 		GUI.drawn.Clear();
+		GUI.color = new Color(1, 1, 1, 1);
 		foreach (var b in Live()) if (started.Add(b)) Message(b, "Start");
 		foreach (var b in Live()) if (Alive(b)) Message(b, "Update");
 		foreach (var b in Live()) if (Alive(b)) Message(b, "OnGUI");

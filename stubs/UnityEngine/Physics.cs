@@ -86,7 +86,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Collider collider;
 	}
 
 	public static class Physics
@@ -119,7 +118,6 @@ namespace UnityEngine
 				best = near;
 				found = true;
 				hit.point = ray.origin + ray.direction * near;
-				hit.collider = c;
 			}
 			return found;
 		}
