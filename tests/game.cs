@@ -50,7 +50,7 @@ public class game
 	protected static playerControl Stage (float x = 0, float z = 0)
 	{
 		Load("stage");
-		Obj("Player").transform.position = new Vector3(x, -12.5f, z);
+		Put("Player", x, z);
 		return Get<playerControl>("Player");
 	}
 
