@@ -49,7 +49,7 @@ namespace UnityEngine
 				foreach (var c in all)
 				{
 					var top = c.max.y;
-					if (c == this || c.isTrigger || top > bottom + 0.001f || y - size.y / 2 > top || !FlatOverlap(c, p)) continue;
+					if (c == this || c.isTrigger || top > bottom + 0.001f || y - size.y / 2 > top || !Overlaps(c, new Vector3(p.x, c.transform.position.y, p.z))) continue;
 					y = top + size.y / 2;
 					isGrounded = true;
 				}
@@ -62,12 +62,6 @@ namespace UnityEngine
 			touching = now;
 			foreach (var c in entered) gameObject.Call("OnTriggerEnter", c, true);
 			foreach (var c in left) gameObject.Call("OnTriggerExit", c, true);
-		}
-
-		bool FlatOverlap(Collider c, Vector3 p)
-		{
-			Vector3 a = p - size * 0.5f, b = p + size * 0.5f, lo = c.min, hi = c.max;
-			return a.x < hi.x && lo.x < b.x && a.z < hi.z && lo.z < b.z;
 		}
 	}
 
