@@ -173,6 +173,33 @@ public class enemy_tests : game
 		Assert.Equal(new Vector3(8.2f, 11.75f, -36.48f), face.transform.position);
 	}
 
+	// Each stands 5 above the player and 15 off, nearer the world's origin than he is: the ray to him ends short of him, and no wall is between.
+	[Fact]
+	public void Enemies_see_the_player_when_the_ray_to_him_hits_nothing ()
+	{
+		Stage(0, 20);
+		foreach (var name in new[] { "enemy_oni", "enemy_tonnel", "enemy_dog_human" }) Obj(name).SendMessage("On");
+		Do("wait 5.1");
+		foreach (var name in new[] { "enemy_oni", "enemy_tonnel", "enemy_dog_human" })
+		{
+			Above(name);
+			Do("wait 0.017");
+			Assert.True(Obj(name).transform.eulerAngles.y < 80, name);
+			Put(name, 70, 70);
+		}
+		var face = Get<AI_cysarix>("enemy_face");
+		face.flag = face.rndmFlag = true;
+		Above("enemy_face");
+		Do("wait 0.25");
+		Assert.False(face.rndmFlag);
+	}
+
+	static void Above (string name)
+	{
+		Obj(name).transform.position = new Vector3(0, -7.5f, 5);
+		Obj(name).transform.rotation = Quaternion.Euler(0, 90, 0);
+	}
+
 	[Fact]
 	public void Culling_keeps_copies_only_near_the_player ()
 	{

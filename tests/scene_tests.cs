@@ -52,6 +52,12 @@ public class scene_tests : game
 		while (cam.Num <= 3) Do("wait 0.017");
 		Do("press G");
 		Assert.Equal("title", host.level);
+		// Late in the staff roll too, once its lines have scrolled up past the top.
+		Load("ending");
+		cam = Get<getPos>("Main Camera");
+		while (cam.mode != 1 || cam.Num > 3) Do("wait 0.017");
+		Do("press G");
+		Assert.Equal("title", host.level);
 	}
 
 	[Fact]

@@ -168,6 +168,8 @@ public class stage_tests : game
 		Do("hold S 0.6");
 		Assert.True(pc.exit);
 		Assert.Null(Obj("door_exit"));
+		pc.SE("SE_door_locker");
+		Assert.True(Played("SE_door_locker"));
 	}
 
 	[Fact]
@@ -182,6 +184,11 @@ public class stage_tests : game
 		Do("hold S 0.6", "wait 0.5");
 		Assert.True(Played("SE_close"));
 		Assert.Equal(10, door.transform.eulerAngles.y, 1);
+		Assert.False(Get<door_program>("door_plugA").flag);
+		// Shut at 0, where the last step lands below 0 (on 358): it stops all the same.
+		Get<door_program>("door_plugA").close_rot = 0;
+		Do("hold W 0.6", "wait 0.5", "hold S 0.6", "wait 0.5");
+		Assert.Equal(0, door.transform.eulerAngles.y, 1);
 		Assert.False(Get<door_program>("door_plugA").flag);
 	}
 

@@ -226,7 +226,7 @@ public class enemy_dog_human : MonoBehaviour
 		}
 		RaycastHit hit = new RaycastHit ();
 		bool ret_flag;
-		Physics.Raycast (ray, out hit, dist);
+		if (!Physics.Raycast (ray, out hit, dist)) return false;
 		float y = dist - Mathf.Sqrt ((mx - hit.point.x) * (mx - hit.point.x) + (my - hit.point.z) * (my - hit.point.z));
 		if (y >= 0.6f) {
 			ret_flag = true;

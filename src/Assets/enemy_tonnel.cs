@@ -209,7 +209,7 @@ public class enemy_tonnel : MonoBehaviour
 		}
 		RaycastHit hit = new RaycastHit ();
 		bool ret_flag;
-		Physics.Raycast (ray, out hit, dist);
+		if (!Physics.Raycast (ray, out hit, dist)) return false;
 		float y = dist - Mathf.Sqrt ((mx - hit.point.x) * (mx - hit.point.x) + (my - hit.point.z) * (my - hit.point.z));
 		if (y >= 1.0f) {
 			ret_flag = true;

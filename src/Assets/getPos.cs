@@ -206,7 +206,7 @@ public class getPos : MonoBehaviour
 		}
 
 		// skip func
-		if (Num > 3) {
+		if (Num > 3 || skip) {
 			skip = true;
 			if (Input.GetKeyDown ("g")) {
 				Application.LoadLevel ("title");

@@ -188,7 +188,7 @@ public class enemy_oni : MonoBehaviour
 		}
 		var hit = new RaycastHit();
 		bool blocked;
-		Physics.Raycast(ray, out hit, distance);
+		if (!Physics.Raycast(ray, out hit, distance)) return false;
 		var gap = distance - Mathf.Sqrt((mx - hit.point.x) * (mx - hit.point.x) + (my - hit.point.z) * (my - hit.point.z));
 		if (gap < 1)
 		{

@@ -310,7 +310,7 @@ public class playerControl : MonoBehaviour
 					gameObject.audio.PlayOneShot(SE_door_plug1, 0.4f);
 					break;
 			case "SE_door_locker":
-					gameObject.audio.PlayOneShot(SE_door1, 0.6f);
+					gameObject.audio.PlayOneShot(SE_door_locker, 0.6f);
 					break;
 		}
 	}

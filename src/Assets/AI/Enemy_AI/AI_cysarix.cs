@@ -228,7 +228,7 @@ if(dd <= 1.08f){
 RaycastHit hit = new RaycastHit();
 bool result;
 
-Physics.Raycast(ray, out hit, dd);
+if(!Physics.Raycast(ray, out hit, dd)) return false;
 
 // Rayが壁に当たった時の長さ
 float leng = dd - Mathf.Sqrt( (mx - hit.point.x) * (mx - hit.point.x) + (my - hit.point.z) * (my - hit.point.z) );

@@ -71,7 +71,7 @@ public class door_program : MonoBehaviour {
 						rot.y = y;
 						transform.eulerAngles = rot;
 					}
-					if(transform.eulerAngles.y - close_rot <= 1.0f){
+					if(Mathf.DeltaAngle(close_rot, transform.eulerAngles.y) <= 1.0f){
 						move = false;
 						float y = close_rot;
 						Vector3 rot = transform.eulerAngles;
