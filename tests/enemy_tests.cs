@@ -150,6 +150,15 @@ public class enemy_tests : game
 		Do("wait 0.2");
 		Assert.True(face.flag);
 		Assert.Equal(-44.8f, face.transform.position.x, 1);
+		// Fallen below y = -24, it is put back at one of its four points, the last one too.
+		var back = new System.Collections.Generic.List<float>();
+		for (var i = 0; i < 60; i++)
+		{
+			face.transform.position = new Vector3(0, -30, 60);
+			Do("wait 0.017");
+			back.Add(face.transform.position.x);
+		}
+		Assert.Contains(-17.6f, back);
 		Put("enemy_face", 0, -1);
 		face.transform.rotation = Quaternion.identity;
 		Do("wait 0.3");

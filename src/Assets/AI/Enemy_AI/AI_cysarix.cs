@@ -107,7 +107,7 @@ public float rndm_time = 1;			//ランダム移動の交差間隔
 		controller.Move(moveDirection * Time.deltaTime);
 
 		if(	transform.position.y < -24 ) {
-				transform.position = RPOS[Random.Range(0, 3)];
+				transform.position = RPOS[Random.Range(0, RPOS.Length)];
 					}//if
 		}
 	}//if
@@ -127,7 +127,7 @@ public void Look()
 
 public void TimerPos(){
 		if(T >= 5){
-				transform.position = RPOS[Random.Range(0, 3)];
+				transform.position = RPOS[Random.Range(0, RPOS.Length)];
 				T = 0;
 		}
 }
