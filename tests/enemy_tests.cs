@@ -187,9 +187,10 @@ public class enemy_tests : game
 	public void Enemies_see_the_player_when_the_ray_to_him_hits_nothing ()
 	{
 		Stage(0, 20);
-		foreach (var name in new[] { "enemy_oni", "enemy_tonnel", "enemy_dog_human" }) Obj(name).SendMessage("On");
+		var chasers = new[] { "enemy_oni", "enemy_tonnel", "enemy_dog_human" };
+		foreach (var name in chasers) Obj(name).SendMessage("On");
 		Do("wait 5.1");
-		foreach (var name in new[] { "enemy_oni", "enemy_tonnel", "enemy_dog_human" })
+		foreach (var name in chasers)
 		{
 			Above(name);
 			Do("wait 0.017");
