@@ -32,8 +32,4 @@ public class culling_checker : MonoBehaviour
 	{
 		return Vector3.Distance (pos, Player.transform.position);
 	}
-	
-	public virtual void Main ()
-	{
-	}
 }

@@ -25,12 +25,6 @@ public class enemy_dog_human : MonoBehaviour
 	public float RMtimer = 0;
 	public float rand;
 	
-	public enemy_dog_human ()
-	{
-		Rot = 2.8f;
-		moveDirection = Vector3.zero;
-	}
-	
 	public virtual void Start ()
 	{
 		target = GameObject.FindGameObjectWithTag ("Player");
@@ -234,9 +228,5 @@ public class enemy_dog_human : MonoBehaviour
 			ret_flag = false;
 		}
 		return ret_flag;
-	}
-	
-	public virtual void Main ()
-	{
 	}
 }

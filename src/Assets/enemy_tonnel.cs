@@ -25,13 +25,6 @@ public class enemy_tonnel : MonoBehaviour
 	public AudioClip voice;
 	public AudioClip SE;
 	
-	public enemy_tonnel ()
-	{
-		Rot = 2.3f;
-		moveDirection = Vector3.zero;
-		oldPos = Vector3.zero;
-	}
-	
 	public virtual void Start ()
 	{
 		target = GameObject.FindGameObjectWithTag ("Player");
@@ -236,9 +229,5 @@ public class enemy_tonnel : MonoBehaviour
 				oldPos = this.transform.position;
 			}
 		}
-	}
-	
-	public virtual void Main ()
-	{
 	}
 }

@@ -11,10 +11,6 @@ public class event_tonnel : MonoBehaviour
 	public playerControl other;
 	public float time = 0;
 	
-	public event_tonnel ()
-	{
-	}
-	
 	public virtual void Start ()
 	{
 		player = GameObject.FindGameObjectWithTag ("Player");
@@ -44,9 +40,5 @@ public class event_tonnel : MonoBehaviour
 				other.mode = 1;
 			}
 		}
-	}
-	
-	public virtual void Main ()
-	{
 	}
 }

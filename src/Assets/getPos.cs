@@ -20,10 +20,6 @@ public class getPos : MonoBehaviour
 	public string[] telopList;
 	public Texture skipTex;
 	
-	public getPos ()
-	{
-	}
-	
 	public virtual void Start ()
 	{
 		posList = new Vector3[13 + 1];
@@ -258,9 +254,5 @@ public class getPos : MonoBehaviour
 				GUI.DrawTexture (new Rect (han, san, ban, yon), skipTex);
 			}
 		}
-	}
-	
-	public virtual void Main ()
-	{
 	}
 }
