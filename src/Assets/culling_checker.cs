@@ -20,7 +20,7 @@ public class culling_checker : MonoBehaviour
 		cnt++;
 		if (cnt >= 60) {
 			cnt = 0;
-			if (!(GetDist () >= MAX_DIST)) {
+			if (GetDist () < MAX_DIST) {
 				map.SetActive (true);
 			} else {
 				map.SetActive (false);

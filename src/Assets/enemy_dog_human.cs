@@ -55,16 +55,16 @@ public class enemy_dog_human : MonoBehaviour
 				timer += Time.deltaTime;
 				if (timer >= 300) {
 					target.SendMessage ("CheckEnemyFlag", "dogHuman");
-					Destroy (this.gameObject);
+					Destroy (gameObject);
 				}
-				var c = ((CharacterController)(this.GetComponent (typeof(CharacterController))));
+				var c = (CharacterController)GetComponent (typeof(CharacterController));
 				if (c.isGrounded) {
 					moveDirection = transform.TransformDirection (new Vector3 (rot, 0, 1));
 					moveDirection *= speed;
 				}
-				moveDirection.y = moveDirection.y - (8 * Time.deltaTime);
-				if (!(CheckRayHit ())) {
-					this.Look ();
+				moveDirection.y -= 8 * Time.deltaTime;
+				if (!CheckRayHit ()) {
+					Look ();
 					cnt = 0;
 					if (!find) {
 						audio.PlayOneShot (SE_find);
@@ -73,7 +73,7 @@ public class enemy_dog_human : MonoBehaviour
 				} else {
 					RMtimer += Time.deltaTime;
 					if (mode == 1) {
-						this.Move_AI ();
+						Move_AI ();
 						if (RMtimer >= 26f) {
 							rand = Random.Range (1.8f, 3.4f);
 							animation.Play ("rotation");
@@ -83,9 +83,9 @@ public class enemy_dog_human : MonoBehaviour
 						}
 					}
 					if (mode == 2) {
-						this.transform.Rotate (0, Rot, 0);
+						transform.Rotate (0, Rot, 0);
 						RMtimer += Time.deltaTime;
-						if (!(CheckRayHit ())) {
+						if (!CheckRayHit ()) {
 							mode = 1;
 							animation.Play ("dash");
 							speed = 3.7f;
@@ -113,9 +113,9 @@ public class enemy_dog_human : MonoBehaviour
 			flag = false;
 		} else {
 			flag = true;					
-			this.gameObject.audio.Play ();
-			this.gameObject.animation.Play ();
-			this.gameObject.transform.position = new Vector3 (12.6f, -12.3f, -42.9f);
+			gameObject.audio.Play ();
+			gameObject.animation.Play ();
+			gameObject.transform.position = new Vector3 (12.6f, -12.3f, -42.9f);
 		}
 	}
 
@@ -129,7 +129,7 @@ public class enemy_dog_human : MonoBehaviour
 		Quaternion q = transform.rotation;
 		q.eulerAngles = v;
 		transform.rotation = q;
-		this.gameObject.animation.Play ("dash");
+		gameObject.animation.Play ("dash");
 		timer = 0;
 	}
 	
@@ -140,7 +140,7 @@ public class enemy_dog_human : MonoBehaviour
 			rad -= 360;
 		}
 		rad = (rad / 180) * 3.1415925f;				
-		lx = (px - mx) * (float)(Mathf.Cos (-rad)) + (py - my) * (float)(Mathf.Sin (-rad));
+		lx = (px - mx) * Mathf.Cos (-rad) + (py - my) * Mathf.Sin (-rad);
 		transform.Rotate (0, lx * 1.4f, 0);
 	}
 	
@@ -196,7 +196,7 @@ public class enemy_dog_human : MonoBehaviour
 			}
 		}
 		if (!(wallhitswitch)) {
-			if ((Rot2 > -0.01f && Rot2 < 0.01f)) {
+			if (Rot2 > -0.01f && Rot2 < 0.01f) {
 				Rot2 = 0;
 			} else {
 				Rot2 *= 0.8f;

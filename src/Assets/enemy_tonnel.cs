@@ -37,13 +37,13 @@ public class enemy_tonnel : MonoBehaviour
 // Update is called once per frame
 	public virtual void Update ()
 	{
-		if ((playerControl.pause == false)) {
+		if (!playerControl.pause) {
 			if (flag) {
 				timer += Time.deltaTime;
 			}
 			if (timer >= 180) {
 				target.SendMessage ("CheckEnemyFlag", "tonnel");
-				Destroy (this.gameObject);
+				Destroy (gameObject);
 			}
 			if (t_flag) {
 				time += Time.deltaTime;
@@ -51,7 +51,7 @@ public class enemy_tonnel : MonoBehaviour
 					t_flag = false;
 					time = 0;
 					flag = true;					
-					this.gameObject.audio.Play ();
+					gameObject.audio.Play ();
 					animation.wrapMode = WrapMode.Loop;
 					animation.Play ("enemy_tonnel_walk");
 				}
@@ -61,20 +61,20 @@ public class enemy_tonnel : MonoBehaviour
 				py = target.transform.position.z;
 				mx = transform.position.x;
 				my = transform.position.z;
-				var c = (CharacterController)(this.GetComponent (typeof(CharacterController)));
+				var c = (CharacterController)GetComponent (typeof(CharacterController));
 				if (c.isGrounded) {
 					moveDirection = transform.TransformDirection (0, 0, 1);
 					moveDirection *= speed;
 				}
-				moveDirection.y = moveDirection.y - (8 * Time.deltaTime);
-				if (!(CheckRayHit ())) {
-					this.Look ();
+				moveDirection.y -= 8 * Time.deltaTime;
+				if (!CheckRayHit ()) {
+					Look ();
 					cnt = 0;
-				} else if (RMflag != true) {
-					this.Move_AI ();
-					this.StayCheck ();
+				} else if (!RMflag) {
+					Move_AI ();
+					StayCheck ();
 				} else {
-					this.RandomMove ();
+					RandomMove ();
 				}
 
 				c.Move (moveDirection * Time.deltaTime);				
@@ -102,7 +102,7 @@ public class enemy_tonnel : MonoBehaviour
 			rad -= 360;
 		}
 		rad = (rad / 180) * 3.1415925f;					
-		lx = (px - mx) * (float)(Mathf.Cos (-rad)) + (py - my) * (float)(Mathf.Sin (-rad));
+		lx = (px - mx) * Mathf.Cos (-rad) + (py - my) * Mathf.Sin (-rad);
 		transform.Rotate (0, lx, 0);
 	}
 	
@@ -219,14 +219,14 @@ public class enemy_tonnel : MonoBehaviour
 			float movedis;
 			float oldX;
 			float oldZ;
-			oldX = this.oldPos.x;
-			oldZ = this.oldPos.z;
+			oldX = oldPos.x;
+			oldZ = oldPos.z;
 			movedis = Mathf.Sqrt ((mx - oldX) * (mx - oldX) + (my - oldZ) * (my - oldZ));
 			if (movedis < 0.2f) {
 				RMflag = true;
 				RMtimer = 0;
 			} else {
-				oldPos = this.transform.position;
+				oldPos = transform.position;
 			}
 		}
 	}

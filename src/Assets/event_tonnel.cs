@@ -14,9 +14,9 @@ public class event_tonnel : MonoBehaviour
 	public virtual void Start ()
 	{
 		player = GameObject.FindGameObjectWithTag ("Player");
-		mainCam = ((Camera)(GameObject.Find ("PlayerCam").GetComponent (typeof(Camera))));
-		eventCam = ((Camera)(GameObject.Find ("event_cam_tonnel").GetComponent (typeof(Camera))));
-		other = ((playerControl)(player.GetComponent (typeof(playerControl))));
+		mainCam = (Camera)GameObject.Find ("PlayerCam").GetComponent (typeof(Camera));
+		eventCam = (Camera)GameObject.Find ("event_cam_tonnel").GetComponent (typeof(Camera));
+		other = (playerControl)player.GetComponent (typeof(playerControl));
 	}
 	
 	public virtual void Open ()
@@ -36,7 +36,7 @@ public class event_tonnel : MonoBehaviour
 			if (time >= 5) {
 				mainCam.enabled = true;
 				eventCam.enabled = false;
-				Destroy (this.gameObject);
+				Destroy (gameObject);
 				other.mode = 1;
 			}
 		}

@@ -97,7 +97,7 @@ public class getPos : MonoBehaviour
 	{
 		if (mode == 0) {	
 			timer += Time.deltaTime;
-			if ((Num == 0 && timer >= timeList[(int)0])) {
+			if (Num == 0 && timer >= timeList[0]) {
 				Num += 1;
 				timer = 0;
 				moji.fontSize = SW / 8;
@@ -174,8 +174,8 @@ public class getPos : MonoBehaviour
 					}
 
 				}
-				this.SetPositionSlerp (posList[(int)Num], timeList[(int)Num]);
-				this.SetRotationSlerp (rotList[(int)Num], timeList[(int)Num]);
+				SetPositionSlerp (posList[(int)Num], timeList[(int)Num]);
+				SetRotationSlerp (rotList[(int)Num], timeList[(int)Num]);
 			}
 
 		}	
@@ -185,7 +185,7 @@ public class getPos : MonoBehaviour
 				Num -= SH / 20 * Time.deltaTime;
 			} else {
 				if (audio.volume != 0) {
-					audio.volume = audio.volume - 0.1f * Time.deltaTime;
+					audio.volume -= 0.1f * Time.deltaTime;
 				}
 				if (timer >= 55) {
 					Application.LoadLevel ("title");

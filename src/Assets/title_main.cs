@@ -63,7 +63,7 @@ public class title_main : MonoBehaviour {
 				time = 0;
 				mode = 1;
 				textPos = SW/8;
-				this.gameObject.audio.Play();
+				gameObject.audio.Play();
 			}
 		}
 

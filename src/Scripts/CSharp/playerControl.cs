@@ -349,7 +349,7 @@ public class playerControl : MonoBehaviour
 						tire = true;
 						Destroy(col.gameObject);
 						SE("SE_get_item");
-						this.enemy_dog_human.gameObject.SendMessage("On");
+						enemy_dog_human.SendMessage("On");
 					}
 					if (col.gameObject.name == "item_OIL")
 					{
@@ -419,10 +419,10 @@ public class playerControl : MonoBehaviour
 				case "monster_Dog_human_AddBOX":
 						if (tire && dogHumanFlag)
 						{
-							var distance = Vector3.Distance(transform.position, this.enemy_dog_human.transform.position);
+							var distance = Vector3.Distance(transform.position, enemy_dog_human.transform.position);
 							if (distance > 20)
 							{
-								this.enemy_dog_human.SendMessage("ReBoot");
+								enemy_dog_human.SendMessage("ReBoot");
 								Destroy(c.gameObject);
 							}
 						}
