@@ -122,13 +122,7 @@ public class enemy_dog_human : MonoBehaviour
 	public virtual void ReBoot ()
 	{
 		transform.position = new Vector3 (40.8f, 2, -20.4f);
-		Vector3 v;
-		v.x = 0;
-		v.y = 90;
-		v.z = 0;
-		Quaternion q = transform.rotation;
-		q.eulerAngles = v;
-		transform.rotation = q;
+		transform.eulerAngles = new Vector3 (0, 90, 0);
 		gameObject.animation.Play ("dash");
 		timer = 0;
 	}

@@ -216,12 +216,7 @@ public class enemy_tonnel : MonoBehaviour
 	{
 		if (Time.time - RMtimer > 1f) {
 			RMtimer = Time.time;
-			float movedis;
-			float oldX;
-			float oldZ;
-			oldX = oldPos.x;
-			oldZ = oldPos.z;
-			movedis = Mathf.Sqrt ((mx - oldX) * (mx - oldX) + (my - oldZ) * (my - oldZ));
+			float movedis = Mathf.Sqrt ((mx - oldPos.x) * (mx - oldPos.x) + (my - oldPos.z) * (my - oldPos.z));
 			if (movedis < 0.2f) {
 				RMflag = true;
 				RMtimer = 0;

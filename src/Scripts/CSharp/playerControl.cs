@@ -136,7 +136,6 @@ public class playerControl : MonoBehaviour
 
 	public virtual void Update()
 	{
-		var keyHeld = true;
 		if (!pause)
 		{
 			if (Input.GetKeyDown(KeyCode.P)) pause = true;
@@ -173,7 +172,7 @@ public class playerControl : MonoBehaviour
 						SE(floorType);
 					}
 				}
-				if (Input.GetKey(KeyCode.A) == keyHeld && rot_speed > -2)
+				if (Input.GetKey(KeyCode.A) && rot_speed > -2)
 				{
 					if (rot_speed > 0)
 					{
@@ -181,7 +180,7 @@ public class playerControl : MonoBehaviour
 					}
 					rot_speed -= 6 * Time.deltaTime;
 				}
-				if (Input.GetKey(KeyCode.D) == keyHeld && rot_speed < 2)
+				if (Input.GetKey(KeyCode.D) && rot_speed < 2)
 				{
 					if (rot_speed < 0)
 					{
@@ -267,7 +266,6 @@ public class playerControl : MonoBehaviour
 				Destroy(enemy_oni);
 				oniFlag = false;
 				faceFlag = false;
-				var control = GetComponent(typeof(playerControl)) as playerControl;
 				var cull = GetComponent(typeof(culling)) as culling;
 				cull.bikemode = true;
 				CAM.camera.enabled = false;
@@ -279,7 +277,7 @@ public class playerControl : MonoBehaviour
 				bikePos.y = -2;
 				bikeObj.transform.position = bikePos;
 				audio.Stop();
-				control.enabled = false;
+				enabled = false;
 			}
 		}
 	}
