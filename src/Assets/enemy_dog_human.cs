@@ -144,52 +144,52 @@ public class enemy_dog_human : MonoBehaviour
 		Ray rayl = new Ray (transform.position, -transform.right + transform.forward * 0.6f);
 		Ray rayr = new Ray (transform.position, transform.right + transform.forward * 0.6f);
 		RaycastHit hit = new RaycastHit ();
-		bool wallhitswitch;
-		bool R_flag2;
-		bool L_flag2;
+		bool hitFront;
+		bool hitLeft;
+		bool hitRight;
 		if (Physics.Raycast (ray, out hit, 1.44f, 1)) {
-			wallhitswitch = true;
+			hitFront = true;
 		} else {
-			wallhitswitch = false;
+			hitFront = false;
 		}
 		if (Physics.Raycast (rayl, out hit, 1.6f, 1)) {
-			R_flag2 = true;
+			hitLeft = true;
 		} else {
-			R_flag2 = false;
+			hitLeft = false;
 		}
 		if (Physics.Raycast (rayr, out hit, 1.6f, 1)) {
-			L_flag2 = true;
+			hitRight = true;
 		} else {
-			L_flag2 = false;
+			hitRight = false;
 		}
 		Debug.DrawRay (transform.position, transform.forward * 1.44f);
 		Debug.DrawRay (transform.position, (-transform.right + transform.forward * 0.6f) * 1.6f);
 		Debug.DrawRay (transform.position, (transform.right + transform.forward * 0.6f) * 1.6f);		
-		if (wallhitswitch) {
-			if (R_flag2 && !L_flag2) {
+		if (hitFront) {
+			if (hitLeft && !hitRight) {
 				Rot2 = 2.8f;
 				transform.Rotate (0, Rot2, 0);
 			}
 		}
-		if (wallhitswitch) {
-			if (L_flag2 && !R_flag2) {
+		if (hitFront) {
+			if (hitRight && !hitLeft) {
 				Rot2 = -2.8f;
 				transform.Rotate (0, Rot2, 0);
 			}
 		}
-		if (wallhitswitch && !R_flag2 && !L_flag2) {
+		if (hitFront && !hitLeft && !hitRight) {
 			transform.Rotate (0, Rot, 0);
 			cnt++;
 		}
-		if (wallhitswitch) {
-			if (L_flag2) {
-				if (R_flag2) {
+		if (hitFront) {
+			if (hitRight) {
+				if (hitLeft) {
 					transform.Rotate (0, Rot, 0);
 					cnt++;
 				}
 			}
 		}
-		if (!(wallhitswitch)) {
+		if (!hitFront) {
 			if (Rot2 > -0.01f && Rot2 < 0.01f) {
 				Rot2 = 0;
 			} else {
@@ -213,14 +213,14 @@ public class enemy_dog_human : MonoBehaviour
 			}
 		}
 		RaycastHit hit = new RaycastHit ();
-		bool ret_flag;
+		bool blocked;
 		if (!Physics.Raycast (ray, out hit, dist)) return false;
-		float y = dist - Mathf.Sqrt ((mx - hit.point.x) * (mx - hit.point.x) + (my - hit.point.z) * (my - hit.point.z));
-		if (y >= 0.6f) {
-			ret_flag = true;
+		float gap = dist - Mathf.Sqrt ((mx - hit.point.x) * (mx - hit.point.x) + (my - hit.point.z) * (my - hit.point.z));
+		if (gap >= 0.6f) {
+			blocked = true;
 		} else {
-			ret_flag = false;
+			blocked = false;
 		}
-		return ret_flag;
+		return blocked;
 	}
 }

@@ -112,41 +112,41 @@ public class enemy_tonnel : MonoBehaviour
 		Ray rayl = new Ray (transform.position, -transform.right);
 		Ray rayr = new Ray (transform.position, transform.right);
 		RaycastHit hit = new RaycastHit ();
-		bool wallhitswitch;
-		bool R_flag2;
-		bool L_flag2;
+		bool hitFront;
+		bool hitLeft;
+		bool hitRight;
 		if (Physics.Raycast (ray, out hit, 1.4f, 1)) {
-			wallhitswitch = true;
+			hitFront = true;
 		} else {
-			wallhitswitch = false;
+			hitFront = false;
 		}
 		if (Physics.Raycast (rayl, out hit, 1.2f, 1)) {
-			R_flag2 = true;
+			hitLeft = true;
 		} else {
-			R_flag2 = false;
+			hitLeft = false;
 		}
 		if (Physics.Raycast (rayr, out hit, 1.2f, 1)) {
-			L_flag2 = true;
+			hitRight = true;
 		} else {
-			L_flag2 = false;
+			hitRight = false;
 		}		
-		if (wallhitswitch) {
-			if (R_flag2 && !L_flag2) {
+		if (hitFront) {
+			if (hitLeft && !hitRight) {
 				transform.Rotate (0, 2.2f, 0);
 			}
 		}
-		if (wallhitswitch) {
-			if (L_flag2 && !R_flag2) {
+		if (hitFront) {
+			if (hitRight && !hitLeft) {
 				transform.Rotate (0, -2.2f, 0);
 			}
 		}
-		if (wallhitswitch && !R_flag2 && !L_flag2) {
+		if (hitFront && !hitLeft && !hitRight) {
 			transform.Rotate (0, Rot, 0);
 			cnt++;
 		}
-		if (wallhitswitch) {
-			if (L_flag2) {
-				if (R_flag2) {
+		if (hitFront) {
+			if (hitRight) {
+				if (hitLeft) {
 					transform.Rotate (0, Rot, 0);
 					cnt++;
 				}
@@ -201,15 +201,15 @@ public class enemy_tonnel : MonoBehaviour
 			}
 		}
 		RaycastHit hit = new RaycastHit ();
-		bool ret_flag;
+		bool blocked;
 		if (!Physics.Raycast (ray, out hit, dist)) return false;
-		float y = dist - Mathf.Sqrt ((mx - hit.point.x) * (mx - hit.point.x) + (my - hit.point.z) * (my - hit.point.z));
-		if (y >= 1.0f) {
-			ret_flag = true;
+		float gap = dist - Mathf.Sqrt ((mx - hit.point.x) * (mx - hit.point.x) + (my - hit.point.z) * (my - hit.point.z));
+		if (gap >= 1.0f) {
+			blocked = true;
 		} else {
-			ret_flag = false;
+			blocked = false;
 		}
-		return ret_flag;
+		return blocked;
 	}
 	
 	public virtual void StayCheck ()

@@ -246,13 +246,11 @@ public class getPos : MonoBehaviour
 			}
 		}
 		if (skip) {
-			{
-				int ban = SW / 4;
-				int han = SW - ban;
-				int san = SH - SW / 8;
-				int yon = SW / 8;
-				GUI.DrawTexture (new Rect (han, san, ban, yon), skipTex);
-			}
+			int width = SW / 4;
+			int x = SW - width;
+			int y = SH - SW / 8;
+			int height = SW / 8;
+			GUI.DrawTexture (new Rect (x, y, width, height), skipTex);
 		}
 	}
 }

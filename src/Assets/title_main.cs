@@ -151,9 +151,9 @@ public class title_main : MonoBehaviour {
 					fade = 0;
 					if(omakeFlag[selectNum] == true)
 					{
-						string selectNum2 = "texture/picture/"+(selectNum+1);
+						string path = "texture/picture/"+(selectNum+1);
 						Resources.UnloadAsset(Pictures);
-						Pictures = Resources.Load(selectNum2, typeof(Texture)) as Texture;
+						Pictures = Resources.Load(path, typeof(Texture)) as Texture;
 					}
 					else
 					{
@@ -191,9 +191,9 @@ public class title_main : MonoBehaviour {
 					else selectNum--;
 					if(omakeFlag[selectNum] == true)
 					{
-						string selectNum3 = "texture/picture/"+(selectNum+1);
+						string path = "texture/picture/"+(selectNum+1);
 						Resources.UnloadAsset(Pictures);
-						Pictures = Resources.Load(selectNum3, typeof(Texture)) as Texture;
+						Pictures = Resources.Load(path, typeof(Texture)) as Texture;
 					}
 					else
 					{
@@ -213,9 +213,9 @@ public class title_main : MonoBehaviour {
 					else selectNum++;
 					if(omakeFlag[selectNum] == true)
 					{
-						string selectNum4 = "texture/picture/"+(selectNum+1);
+						string path = "texture/picture/"+(selectNum+1);
 						Resources.UnloadAsset(Pictures);
-						Pictures = Resources.Load(selectNum4, typeof(Texture)) as Texture;
+						Pictures = Resources.Load(path, typeof(Texture)) as Texture;
 					}
 					else
 					{

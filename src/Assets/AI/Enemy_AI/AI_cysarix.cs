@@ -214,11 +214,11 @@ public bool CheckRayHit(){
 Ray ray = new Ray(transform.position, player.transform.position - transform.position);
 
 	//敵とプレイヤー距離
-	float dd = Mathf.Sqrt( (px-mx) * (px-mx) + (py-my) * (py-my) );
+	float dist = Mathf.Sqrt( (px-mx) * (px-mx) + (py-my) * (py-my) );
 	
-if(dd <= 1.08f){
-	float whA = Mathf.Sqrt((player.transform.position.y - transform.position.y) * (player.transform.position.y - transform.position.y));
-	if(whA<0.79f){
+if(dist <= 1.08f){
+	float heightGap = Mathf.Sqrt((player.transform.position.y - transform.position.y) * (player.transform.position.y - transform.position.y));
+	if(heightGap<0.79f){
 		Application.LoadLevel("GameOver");
 		return false;
 	}
@@ -228,12 +228,12 @@ if(dd <= 1.08f){
 RaycastHit hit = new RaycastHit();
 bool result;
 
-if(!Physics.Raycast(ray, out hit, dd)) return false;
+if(!Physics.Raycast(ray, out hit, dist)) return false;
 
 // Rayが壁に当たった時の長さ
-float leng = dd - Mathf.Sqrt( (mx - hit.point.x) * (mx - hit.point.x) + (my - hit.point.z) * (my - hit.point.z) );
+float gap = dist - Mathf.Sqrt( (mx - hit.point.x) * (mx - hit.point.x) + (my - hit.point.z) * (my - hit.point.z) );
 // 壁の手前にいるならtrue
-if(leng >= 1) result = true;
+if(gap >= 1) result = true;
 else result = false;
 
 return result;
