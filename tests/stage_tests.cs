@@ -190,6 +190,23 @@ public class stage_tests : game
 		Do("hold W 0.6", "wait 0.5", "hold S 0.6", "wait 0.5");
 		Assert.Equal(0, door.transform.eulerAngles.y, 1);
 		Assert.False(Get<door_program>("door_plugA").flag);
+		// Hung the other way (open below shut), it turns down to open and up to shut, a step a frame.
+		var program = Get<door_program>("door_plugA");
+		program.close_rot = 90;
+		program.open_rot = 10;
+		door.transform.eulerAngles = new Vector3(0, 90, 0);
+		Put("Player", -8, 2);
+		for (var i = 0; i < 60 && !program.open; i++) Do("hold W 0.017");
+		Do("wait 0.017");
+		Assert.InRange(door.transform.eulerAngles.y, 80, 87);
+		Do("hold W 0.4", "wait 0.5");
+		Assert.Equal(10, door.transform.eulerAngles.y, 1);
+		for (var i = 0; i < 60 && !program.move; i++) Do("hold S 0.017");
+		Do("wait 0.017");
+		Assert.InRange(door.transform.eulerAngles.y, 13, 20);
+		Do("wait 0.5");
+		Assert.Equal(90, door.transform.eulerAngles.y, 1);
+		Assert.False(program.flag);
 	}
 
 	[Fact]

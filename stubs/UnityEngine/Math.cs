@@ -156,6 +156,8 @@ namespace UnityEngine
 		public static float Asin(float f) { return (float)System.Math.Asin(f); }
 		public static float Atan(float f) { return (float)System.Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
+		// 1 for zero or more, else -1.
+		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 		// The shortest turn from one angle to another, in -180..180.
 		public static float DeltaAngle(float current, float target) { var d = (target - current) % 360; return d > 180 ? d - 360 : d < -180 ? d + 360 : d; }
 	}

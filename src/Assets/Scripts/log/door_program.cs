@@ -37,7 +37,7 @@ public class door_program : MonoBehaviour {
 						rot.y = y;
 						transform.eulerAngles = rot;
 					}
-					if(Mathf.Sqrt(open_rot * open_rot) - Mathf.Sqrt(transform.eulerAngles.y * transform.eulerAngles.y) <= 1.0){
+					if(Mathf.DeltaAngle(transform.eulerAngles.y, open_rot) * Mathf.Sign(open_rot - close_rot) <= 1.0f){
 						move = false;
 						open = false;
 						float y = open_rot;
@@ -71,7 +71,7 @@ public class door_program : MonoBehaviour {
 						rot.y = y;
 						transform.eulerAngles = rot;
 					}
-					if(Mathf.DeltaAngle(close_rot, transform.eulerAngles.y) <= 1.0f){
+					if(Mathf.DeltaAngle(close_rot, transform.eulerAngles.y) * Mathf.Sign(open_rot - close_rot) <= 1.0f){
 						move = false;
 						float y = close_rot;
 						Vector3 rot = transform.eulerAngles;
