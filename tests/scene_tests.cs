@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -30,10 +31,20 @@ public class scene_tests : game
 		Do("wait 2.5");
 		Assert.NotEqual(new Vector3(-2.4f, -5.4f, 0.6f), cam.transform.position);
 		Do("wait 2.6");
-		Assert.True(Drawn("Stalker : 山田太郎"));
+		Assert.True(Drawn("CAST"));
 		Do("press G");
 		Assert.Equal("ending", host.level);
-		while (cam.mode != 1) Do("wait 0.017");
+		// Each stop shows the next line of the cast, from its heading to the last name, once.
+		var shown = new List<string>();
+		string last = null;
+		while (cam.mode != 1)
+		{
+			Do("wait 0.017");
+			var name = GUI.drawn.Find(d => d.Contains("(112, 384, 800, 80)"));
+			if (name != null && name != last) shown.Add(name.Split(' ')[0]);
+			last = name;
+		}
+		Assert.Equal(new[] { "CAST", "Stalker", "Stranger", "Yoshida", "UMA", "Cysarix" }, shown);
 		var top = cam.Num;
 		Do("wait 1");
 		Assert.True(cam.Num < top);

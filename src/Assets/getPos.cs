@@ -7,7 +7,7 @@ public class getPos : MonoBehaviour
 	public int SW;
 	public GUIStyle moji;
 	public float Num = 0;
-	public int CastNum = 0;
+	public int CastNum = -1;
 	public float Mtimer = 0f;
 	public float timer;
 	public int mode = 0;
