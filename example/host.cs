@@ -105,7 +105,7 @@ public static class host
 			foreach (var s in AudioSource.started) Console.WriteLine("sound: " + s);
 			AudioSource.started.Clear();
 		}
-		else if (verb == "where" && w.Length >= 2) Where(line.Substring(line.IndexOf(' ') + 1).Trim());
+		else if (verb == "where" && w.Length >= 2) Where(line.Substring(line.IndexOf(verb) + verb.Length).Trim());
 		else Console.WriteLine("unknown command: " + line);
 	}
 

@@ -93,7 +93,7 @@ public class scene_tests : game
 		var main = typeof(host).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
 		var output = new StringWriter();
 		Console.SetOut(output);
-		Console.SetIn(new StringReader("wait 0.6\nmouse 200 210\nclick\nwhere Player\njump\n"));
+		Console.SetIn(new StringReader("wait 0.6\nmouse 200 210\nclick\nwhere Player\n  where Player\njump\n"));
 		main.Invoke(null, new object[] { new string[0] });
 		Console.SetIn(new StringReader("wait 10.1\n"));
 		main.Invoke(null, new object[] { new[] { "GameOver" } });
@@ -102,6 +102,7 @@ public class scene_tests : game
 		Assert.Contains("level: stage", text);
 		Assert.Contains("Player position (0.00, -12.50, 0.00)", text);
 		Assert.Contains("unknown command: jump", text);
+		Assert.DoesNotContain("no object", text);
 		Assert.Contains("level: title", text);
 		Assert.Equal("title", host.level);
 		Assert.DoesNotContain("error", text);
